@@ -32,11 +32,9 @@ namespace Print_SCP
             if ((File.GetAttributes(canonical) & FileAttributes.ReparsePoint) != 0)
                 throw new IOException("Spool root must not be a reparse point.");
 
-            string probe = canonical;
             string marker = ".write-test-";
-            Guid token = Guid.NewGuid();
             using (new FileStream(
-                Path.Combine(probe, marker + token.ToString("N")),
+                Path.Combine(canonical, marker + Guid.NewGuid().ToString("N")),
                 FileMode.CreateNew,
                 FileAccess.Write,
                 FileShare.None,
